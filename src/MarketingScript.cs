@@ -1,0 +1,237 @@
+using UnityEngine;
+using System.Linq;
+using System;
+using System.IO;
+using UnityEngine.UI;
+using System.Security.Cryptography;
+
+/// <summary>
+/// Writes this game's id and a timestamp into a shared file on Android, so the promoted partner app
+/// can read it.
+/// </summary>
+public class MarketingScript : Singleton<MarketingScript>
+{
+
+    static int cnt = 0;
+
+    public static void NewDate()
+    {
+		GetImpressionCount ();
+    }
+
+    public static void GetImpressionCount()
+    {
+		CheckFile();
+    }
+
+    /// <summary>
+    /// The event is static, so the matching unsubscribe in OnDisable keeps it from holding and
+    /// calling a disabled instance.
+    /// </summary>
+    private void OnEnable()
+    {
+        MarketModel.MarketModel_DataUpdated += MarketModel_DataUpdated;
+    }
+
+    private void OnDisable()
+    {
+        MarketModel.MarketModel_DataUpdated -= MarketModel_DataUpdated;
+    }
+    public void MarketModel_DataUpdated(bool obj)
+    {
+        // Only a true update reloads the settings; false keeps the values already loaded.
+        if (obj)
+        {
+            MarketModel.SetData();
+        }
+    }
+
+    /// <summary>
+    /// The answer is cached in alreadyCheckpackage as "true" or "false", and empty means not yet
+    /// scanned. Platforms other than Android always get false.
+    /// </summary>
+    public static bool checkPackageAppIsPresent()
+    {
+
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            if (MarketModel.alreadyCheckpackage == string.Empty)
+            {
+                AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                AndroidJavaObject currentActivity = up.GetStatic<AndroidJavaObject>("currentActivity");
+                AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
+
+                AndroidJavaObject appList = packageManager.Call<AndroidJavaObject>("getInstalledApplications", 0);
+
+
+                int num = appList.Call<int>("size");
+                for (int i = 0; i < num; i++)
+                {
+                    AndroidJavaObject appInfo = appList.Call<AndroidJavaObject>("get", i);
+                    string packageName1 = appInfo.Get<string>("packageName");
+                    // An empty Download_BundleId never matches, so the scan then ends in false.
+                    if (MarketModel.Download_BundleId != string.Empty && packageName1.CompareTo(MarketModel.Download_BundleId) == 0)
+                    {
+                        MarketModel.alreadyCheckpackage = "true";
+                        return true;
+                    }
+                }
+            }
+            else
+            {
+                // Once an answer is cached, it is returned without rescanning the installed apps.
+                return Convert.ToBoolean(MarketModel.alreadyCheckpackage);
+            }
+        }
+        else if (Application.platform == RuntimePlatform.IPhonePlayer)
+        {
+            MarketModel.alreadyCheckpackage = "false";
+            return false;
+        }
+        // On Android this is reached when no installed package matches, which caches the negative
+        // result.
+        MarketModel.alreadyCheckpackage = "false";
+        return false;
+    }
+
+    internal static string GetDeviceID()
+    {
+        return Application.isEditor ? "unknown" : (Application.platform == RuntimePlatform.Android ? ((AndroidJavaClass)new AndroidJavaClass("android.content.Context")).CallStatic<string>("getExternalFilesDir", new object[2]
+        {
+       (object) new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call<AndroidJavaObject>("getPackageResourcePath", new object[0]),
+       (object) null
+        }) : "unsupported");
+    }
+    public static void CheckFile()
+    {
+		if (Application.platform != RuntimePlatform.Android)
+			return;
+
+        // Presence is checked before the permission request, so permission is only asked for when
+        // a partner app is there to share with.
+        if (!Application.isEditor)
+        {
+            if (!checkPackageAppIsPresent())
+                return;
+
+            if (!Singleton<PhoenixAndroidPermission>.Instance.RequestPermission(AndroidPermission.WRITE_EXTERNAL_STORAGE))
+                return;
+        }
+
+        string internalBundleID = string.Empty;
+        if (MarketModel.Download_BundleId != string.Empty)
+        {
+            MarketDownloadRootObject installers = new MarketDownloadRootObject();
+            // This single-entry document is used when the shared file is missing or empty.
+            // Timestamps are local time in "yyyy-MM-dd HH:mm:ss" form.
+            string dualdata = "{\"Apps\":[{\"App\":" + '"' + Application.identifier + '"' + ",\"Date\":" + '"' + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + '"' + "}]}";
+
+            // Dots become underscores in the file name, e.g. "com.example.app" gives
+            // "com_example_app.json".
+            internalBundleID = MarketModel.Download_BundleId.Replace('.', '_');
+
+            string fullPath = GetAndroidExternalStoragePath() + "/" + MarketModel.Download_FolderName ;
+            string dualPath = GetAndroidExternalStoragePath() + "/" + MarketModel.Download_FolderName + "/" + internalBundleID + ".json";
+    
+            if (Directory.Exists(fullPath))
+            {
+                if (File.Exists(dualPath))
+                {
+                    string st = File.ReadAllText(dualPath);
+                    if (st != string.Empty)
+                    {
+                        installers = JsonUtility.FromJson<MarketDownloadRootObject>(st);
+                        var names = installers.Apps.Where(a => a.App == Application.identifier).ToList();
+
+                        // If this game already has an entry, only its date is refreshed, so each
+                        // game keeps one entry.
+                        if (names.Count > 0)
+                        {
+                            for (int i = 0; i < installers.Apps.Length; i++)
+                            {
+                                if (installers.Apps[i].App == Application.identifier)
+                                {
+                                    installers.Apps[i].Date = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                                }
+                            }
+                        }
+                        else
+                        {
+                            // Grows the array by one. Old entries are copied back in order, and
+                            // this game takes the last slot.
+                            Apps1[] tempAppProp = new Apps1[installers.Apps.Length];
+                            Array.Copy(installers.Apps, tempAppProp, installers.Apps.Length);
+                            installers.Apps = new Apps1[installers.Apps.Length + 1];
+
+                            for (int i = 0; i < tempAppProp.Length; i++)
+                            {
+                                installers.Apps[i].App = tempAppProp[i].App;
+                                installers.Apps[i].Date = tempAppProp[i].Date;
+                            }
+                            installers.Apps[installers.Apps.Length - 1].App = Application.identifier;
+                            installers.Apps[installers.Apps.Length - 1].Date = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+                        }
+                    }
+                    else
+                    {
+                        installers = JsonUtility.FromJson<MarketDownloadRootObject>(dualdata);
+                    }
+                }
+                else
+                {
+                
+                    // The file is created empty here; the final write below fills it.
+                    File.WriteAllText(dualPath, string.Empty);
+                    installers = JsonUtility.FromJson<MarketDownloadRootObject>(dualdata);
+                }
+            }
+            else
+            {
+                Directory.CreateDirectory(fullPath);
+
+                installers = JsonUtility.FromJson<MarketDownloadRootObject>(dualdata);
+                var val = JsonUtility.ToJson(installers);
+                File.WriteAllText(dualPath, val);
+            }
+
+            // Every branch ends here, so after a run the file holds the current entries.
+            var finalstring = JsonUtility.ToJson(installers);
+            File.WriteAllText(dualPath, finalstring);
+
+
+           
+        }
+    }
+
+    public static string GetAndroidExternalStoragePath()
+    { 
+        string path=string.Empty;
+        try
+        {
+            var jcEnvironment = new AndroidJavaClass("android.os.Environment");
+            path = jcEnvironment.CallStatic<AndroidJavaObject>("getExternalStoragePublicDirectory").Call<string>("getAbsolutePath");
+
+
+            return path;
+        }
+        catch (Exception e)
+        {
+            return e.Message;
+        }
+    }
+
+  }
+
+
+[Serializable]
+public class MarketDownloadRootObject
+{
+    public Apps1[] Apps;
+}
+
+[Serializable]
+public struct Apps1
+{
+    public string App;
+    public string Date;
+}

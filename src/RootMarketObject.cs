@@ -1,0 +1,7 @@
+using UnityEngine.Serialization;
+
+[System.Serializable]
+public struct RootMarketObject
+{
+    public App[] Apps;
+}
