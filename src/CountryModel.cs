@@ -1,4 +1,5 @@
 using System;
+using PhoenixLibrary;
 using System.Linq;
 using AlneZo;
 using UnityEngine;

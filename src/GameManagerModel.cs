@@ -44,5 +44,6 @@ public class GameManagerModel : MonoBehaviour
 
     public static void SetMultiTouch(bool support)
     {
+        Input.multiTouchEnabled = support;
     }
 }

@@ -25,6 +25,7 @@ public class PhoenixAPI : Singleton<PhoenixAPI>
         PhoenixStoreModel.SetData();
         PhoenixIAPModel.SetData();
         PhoenixRemoveAdsPopModel.SetData();
+        PhoenixOfferModel.SetData();
         GameManagerModel.SetData();
         VersionModel.SetData();
         PhoenixAPIModel.SetDataUpdate(true);

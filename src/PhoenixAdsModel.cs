@@ -28,7 +28,8 @@ public class PhoenixAdsModel
     public enum NativeAdsType
     {
         Banner,
-        StoreCard
+        StoreCard,
+        OneTime
     }
 
     #region Testing Devices

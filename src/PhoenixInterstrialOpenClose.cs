@@ -16,8 +16,7 @@ public class PhoenixInterstrialOpenClose : MonoBehaviour
     static string index = string.Empty;
 
     /// <summary>
-    /// Runs the UI step recorded by the last CurrentScreenSet call. OfferUIOpen and OfferUIClose
-    /// have no action here.
+    /// Runs the UI step recorded by the last CurrentScreenSet call.
     /// </summary>
     public static void ShowUI()
     {
@@ -28,6 +27,14 @@ public class PhoenixInterstrialOpenClose : MonoBehaviour
         else if (CurrentScreen == ScreenTypes.DrawerOpen)
         {
             HomeScript.Instance.DrawerSideMenuClickDone();
+        }
+        else if (CurrentScreen == ScreenTypes.OfferUIOpen)
+        {
+            OfferScript.Instance.ShowOfferUIDone();
+        }
+        else if (CurrentScreen == ScreenTypes.OfferUIClose)
+        {
+            OfferScript.Instance.CloseOfferUIDone();
         }
         else if (CurrentScreen == ScreenTypes.category)
         {

@@ -31,7 +31,7 @@ public class PhoenixNativeSystem : MonoBehaviour
     /// <summary>
     /// Any stored first-purchase value means no further rating requests. Returns false if this
     /// version was already rated. Otherwise, from the store it returns true, and elsewhere only on
-    /// a day other than the install date, compared as yyyy-MM-dd strings.
+    /// a day other than the install date, compared in the "yyyy MM dd" form PhoenixAPI stores.
     /// </summary>
     public bool IsRateUsAgain(bool isStore)
     {
@@ -52,7 +52,7 @@ public class PhoenixNativeSystem : MonoBehaviour
                 else
                 {
                     tempString = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KAppInstalledDate);
-                    if (tempString != DateTime.Now.ToString("yyyy-MM-dd"))
+                    if (tempString != DateTime.Now.ToString("yyyy MM dd"))
                     {
                         return true;
                     }

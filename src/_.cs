@@ -2,6 +2,14 @@ using System;
 using System.Collections.Generic;
 
 partial class 噃{
+    static uint 制;
+    static Dictionary<int, string> 刷;
+    static Random 券 = new Random();
+    internal static string 剽 = 匀("✀⛱✯⛵✝⛴⛲✱⛺❁", 1);
+    internal static string 剾 = 匀("✏✈✙⛼", 2);
+    internal static string 剿 = 匀("✻", 3);
+    internal static string 剼 = 匀("⛯⛰⛱⛲", 4);
+
     /// <summary>
     /// Stores the fixed seed in 制 before returning it, so every caller sees the same value.
     /// </summary>

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Singleton with no members yet.
+/// </summary>
+public class PhoenixDailyReward : Singleton<PhoenixDailyReward>
+{
+}
