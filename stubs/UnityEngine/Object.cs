@@ -167,6 +167,11 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault();
         }
 
+        public T[] GetComponents<T>()
+        {
+            return components.OfType<T>().ToArray();
+        }
+
         public T GetComponentInChildren<T>()
         {
             var own = GetComponent<T>();
