@@ -81,10 +81,10 @@ public class CommonScript : Singleton<CommonScript>
     {
         Singleton<PhoenixSound>.Instance.ButtonClickSound();
 
-        // A missing key yields the empty default, which counts as not activated. The check ignores
-        // case, so "true" and "True" both match.
+        // A missing key yields the empty default, which counts as not activated. The purchase stores
+        // "false" (ads no longer shown); the check ignores case.
         var isAdsShow = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KIsAdsShow, string.Empty);
-        if (isAdsShow.ToUpper() == "TRUE")
+        if (isAdsShow.ToUpper() == "FALSE")
         {
             MobileNativeRequest.NativeRequest(PhoenixPopupModel.BtnCondition.AdblockAlreadyActivate);
         }

@@ -49,6 +49,7 @@ namespace AlneZo
                 return null;
             }
             MobileNativeAlert alert = new GameObject(MobileNativeRequestConstant.metRatingDialogGameObject).AddComponent<MobileNativeAlert>();
+            DontDestroyOnLoad(alert.gameObject);
             new AndroidJavaClass(AlertClass).CallStatic("ShowAlert", title, message, string.Join("|", buttons), alert.name, nameof(OnNativeAlertCallback));
             return alert;
         }
