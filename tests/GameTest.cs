@@ -53,6 +53,7 @@ public abstract class GameTest : IDisposable
         Console.SetOut(console);
         Console.SetError(consoleError);
         if (server != null) server.Close();
+        if (Directory.Exists(Application.persistentDataPath)) Directory.Delete(Application.persistentDataPath, true);
         Assert.DoesNotContain("Exception:", errors.ToString());
     }
 
