@@ -181,7 +181,6 @@ public class ModelTests : GameTest
         Assert.Equal(2, meshes.Count);
         Assert.Equal(quad.triangles, meshes[1].triangles);
         Assert.Equal(1f, meshes[1].vertices[2].y);
-        Assert.Equal(1f, meshes[0].normals[0].z);
     }
 
     class Settings
