@@ -91,7 +91,6 @@ namespace UnityEngine
             foreach (var routine in coroutines.ToList())
             {
                 if (routine.waitEndOfFrame || routine.frame >= frame || routine.wakeTime > Time.time) continue;
-                if (routine.waitFor != null && !routine.waitFor.done) continue;
                 Step(routine);
             }
             foreach (var due in invokes.Where(i => i.time <= Time.time).ToList())
@@ -219,12 +218,10 @@ namespace UnityEngine
             c.frame = frame;
             c.wakeTime = current is WaitForSeconds wait ? Time.time + wait.seconds - 0.0001f : 0;
             c.waitEndOfFrame = current is WaitForEndOfFrame;
-            c.waitFor = current as Coroutine ?? (current is IEnumerator nested ? StartCoroutine(c.owner, nested) : null);
         }
 
         static void Finish(Coroutine c)
         {
-            c.done = true;
             coroutines.Remove(c);
         }
 
@@ -263,8 +260,7 @@ namespace UnityEngine
         internal IEnumerator routine;
         internal int frame;
         internal float wakeTime;
-        internal bool waitEndOfFrame, done;
-        internal Coroutine waitFor;
+        internal bool waitEndOfFrame;
     }
 
     public sealed class WaitForSeconds : YieldInstruction

@@ -59,17 +59,10 @@ namespace UnityEngine
             this.a = a;
         }
 
-        public static implicit operator Color32(Color c)
-        {
-            return new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
-        }
-
         public static implicit operator Color(Color32 c)
         {
             return new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
         }
-
-        static byte ToByte(float value) { return (byte)Math.Round(Mathf.Clamp(value, 0, 1) * 255); }
     }
 
     public struct Color32
@@ -110,10 +103,6 @@ namespace UnityEngine
             this.height = height;
             pixels = new Color32[width * height];
         }
-
-        public Color GetPixel(int x, int y) { return pixels[y * width + x]; }
-
-        public void SetPixel(int x, int y, Color color) { pixels[y * width + x] = color; }
 
         public Color32[] GetPixels32() { return (Color32[])pixels.Clone(); }
 
