@@ -89,10 +89,10 @@ public static class Program
         }
     }
 
-    /// <summary>What a button's OnClick does: a public method of a scene component, with its arguments.</summary>
+    /// <summary>What a button's OnClick does: a public method of a component saved in the scene, with its arguments.</summary>
     static void Call(string componentName, string methodName, string[] args)
     {
-        var component = Engine.SceneObjects().SelectMany(g => g.GetComponents<Component>()).FirstOrDefault(c => c.GetType().Name == componentName);
+        var component = Engine.SceneObjects().SelectMany(g => g.GetComponents<Component>()).FirstOrDefault(c => c.GetType().Name == componentName && Scenes.Placed.Contains(c));
         if (component == null) throw new InvalidOperationException("no " + componentName + " in the scene");
         var method = component.GetType().GetMethods().FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length >= args.Length
             && m.GetParameters().Skip(args.Length).All(p => p.HasDefaultValue));

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using AlneZo;
 using UnityEditor.Events;
 using UnityEngine;
@@ -13,6 +14,9 @@ public static class Scenes
 {
     public const string Loading = "LoadingScene";
     public const string Main = "Scene_1";
+
+    /// <summary>The components saved in the scenes, the only ones a button's OnClick can point at.</summary>
+    public static readonly HashSet<Component> Placed = new HashSet<Component>();
 
     public static void Register()
     {
@@ -122,7 +126,7 @@ public static class Scenes
             popup.PopUpButton[i] = button.gameObject;
         }
         var offer = Add<OfferScript>(Obj("OfferScript"));
-        Wire(Clickable("OfferButton", canvasHome.transform, "Offer"), offer.ShowOfferUI);
+        Wire(Clickable("OfferButton", canvasHome.transform, "Offer"), offer.ShowOfferUI).gameObject.SetActive(offer.isCheckPopShow());
         offer.OfferPanel = Obj("OfferPanel", offer.transform, false);
         offer.OfferEndTimeText = Label("OfferEndTime", offer.OfferPanel.transform, string.Empty);
         offer.OfferPerText = Label("OfferPer", offer.OfferPanel.transform, string.Empty);
@@ -153,7 +157,9 @@ public static class Scenes
 
     static T Add<T>(GameObject go) where T : Component
     {
-        return go.AddComponent<T>();
+        var component = go.AddComponent<T>();
+        Placed.Add(component);
+        return component;
     }
 
     static Text Label(string name, Transform parent, string text)

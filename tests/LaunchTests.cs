@@ -17,6 +17,7 @@ public class LaunchTests : GameTest
         Assert.Equal(30, PhoenixAdsModel.InterIntervalSec);
         Assert.Equal(2, PhoenixOfferModel.Multiplycoin);
         Assert.True(HomeScript.Instance.HomePanel.activeSelf);
+        Assert.False(Named("OfferButton").activeSelf);
     }
 
     [Fact]
@@ -24,6 +25,7 @@ public class LaunchTests : GameTest
     {
         Launch();
         DatabaseScript.SetDataWithoutKey("PhoenixStore", "{\"Android\":{\"Store\":\"\",\"VideoCoin\":\"7\"},\"iOS\":{}}", true);
+        DatabaseScript.SetDataWithoutKey("GeoCountry", "{\"status\":\"success\",\"country\":\"United States\",\"countryCode\":\"US\",\"continent\":\"NA\"}", true);
         Close();
         Serve();
 
@@ -44,6 +46,7 @@ public class LaunchTests : GameTest
         Assert.Equal("1.1", VersionModel.VersionCode);
         Assert.Equal(new[] { "US", "IN" }, PhoenixAdsModel.Google_Filter_Country);
         Assert.Equal("United States", CountryModel.countryDetail.country);
+        Assert.True(Named("OfferButton").activeSelf);
         Assert.Contains("\"PhoenixStore\"", DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KApiPreviousData));
     }
 
