@@ -687,10 +687,11 @@ public class GameController : MonoBehaviour
 
 	public void ShareScreenshot()
 	{
-		// The handler is attached after the capture is requested. Each share adds another
-		// subscription unless OnEnable has run in between.
+		// The handler is attached after the capture is requested. It is removed first, so repeated
+		// shares keep one subscription.
 		Singleton<CanvasScreenShot>.Instance.takeScreenShot(canvasToSreenShot, SCREENSHOT_TYPE.IMAGE_ONLY, false);
 
+		CanvasScreenShot.OnPictureTaken -= receivePNGScreenShot;
 		CanvasScreenShot.OnPictureTaken += receivePNGScreenShot;
 	}
 

@@ -10,7 +10,7 @@ public class LevelModel : MonoBehaviour {
     public static RootLevelObject data;
 
     /// <summary>
-    /// This shared catalogue is filled by Start and by AddLevel. Nothing here removes entries.
+    /// This shared catalogue is refilled by Start; AddLevel appends to it.
     /// </summary>
     public static List<Levels> level = new List<Levels>();
 
@@ -55,8 +55,8 @@ public class LevelModel : MonoBehaviour {
     }
 
     /// <summary>
-    /// Runs once per instance. Because level is static and never cleared, a second LevelModel or a
-    /// scene reload appends a second copy of every entry.
+    /// Runs once per instance. Because level is static, it is cleared first, so a second LevelModel
+    /// or a scene reload does not append a second copy of every entry.
     /// </summary>
     void Start() {
         string _JsonString = DatabaseScript.GetDataWithoutKey(StringConstants.LevelDataKey, string.Empty);
@@ -73,6 +73,7 @@ public class LevelModel : MonoBehaviour {
         // default strings.
         data = JsonUtility.FromJson<RootLevelObject>(_JsonString);
 
+        level.Clear();
         for (int i = 0; i < data.Level.Length; i++) {
             level.Add(new Levels {
                 Index = data.Level[i].Index.Int(StringConstants.DefaultIndex),

@@ -67,7 +67,7 @@ public class MarketingScript : Singleton<MarketingScript>
                 int num = appList.Call<int>("size");
                 for (int i = 0; i < num; i++)
                 {
-                    AndroidJavaObject appInfo = appList.Call<AndroidJavaObject>("get", i);
+                    using AndroidJavaObject appInfo = appList.Call<AndroidJavaObject>("get", i);
                     string packageName1 = appInfo.Get<string>("packageName");
                     // An empty Download_BundleId never matches, so the scan then ends in false.
                     if (MarketModel.Download_BundleId != string.Empty && packageName1.CompareTo(MarketModel.Download_BundleId) == 0)
@@ -96,11 +96,7 @@ public class MarketingScript : Singleton<MarketingScript>
 
     internal static string GetDeviceID()
     {
-        return Application.isEditor ? "unknown" : (Application.platform == RuntimePlatform.Android ? ((AndroidJavaClass)new AndroidJavaClass("android.content.Context")).CallStatic<string>("getExternalFilesDir", new object[2]
-        {
-       (object) new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity").Call<AndroidJavaObject>("getPackageResourcePath", new object[0]),
-       (object) null
-        }) : "unsupported");
+        return Application.isEditor ? "unknown" : (Application.platform == RuntimePlatform.Android ? PhoenixAdsModel.GetDeviceID() : "unsupported");
     }
     public static void CheckFile()
     {
@@ -130,8 +126,11 @@ public class MarketingScript : Singleton<MarketingScript>
             // "com_example_app.json".
             internalBundleID = MarketModel.Download_BundleId.Replace('.', '_');
 
-            string fullPath = GetAndroidExternalStoragePath() + "/" + MarketModel.Download_FolderName ;
-            string dualPath = GetAndroidExternalStoragePath() + "/" + MarketModel.Download_FolderName + "/" + internalBundleID + ".json";
+            string storagePath = GetAndroidExternalStoragePath();
+            if (storagePath == string.Empty)
+                return;
+            string fullPath = storagePath + "/" + MarketModel.Download_FolderName ;
+            string dualPath = storagePath + "/" + MarketModel.Download_FolderName + "/" + internalBundleID + ".json";
     
             if (Directory.Exists(fullPath))
             {
@@ -209,14 +208,14 @@ public class MarketingScript : Singleton<MarketingScript>
         try
         {
             var jcEnvironment = new AndroidJavaClass("android.os.Environment");
-            path = jcEnvironment.CallStatic<AndroidJavaObject>("getExternalStoragePublicDirectory").Call<string>("getAbsolutePath");
+            path = jcEnvironment.CallStatic<AndroidJavaObject>("getExternalStorageDirectory").Call<string>("getAbsolutePath");
 
 
             return path;
         }
-        catch (Exception e)
+        catch (Exception)
         {
-            return e.Message;
+            return string.Empty;
         }
     }
 

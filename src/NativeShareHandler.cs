@@ -39,8 +39,9 @@ public class NativeSharehandler : Singleton<NativeSharehandler>
         // ReadPixels reads from the active render texture, so it must be bound first.
         RenderTexture.active = tempRT;
 
-        // Created only on the first capture; later captures overwrite the same texture.
-        if (CapturedScreenshot == null)
+        // Created on the first capture or when the screen size changed; later captures overwrite the
+        // same texture.
+        if (CapturedScreenshot == null || CapturedScreenshot.width != tempRT.width || CapturedScreenshot.height != tempRT.height)
         {
             CapturedScreenshot = new Texture2D(tempRT.width, tempRT.height, TextureFormat.RGB24, false);
         }
@@ -53,7 +54,7 @@ public class NativeSharehandler : Singleton<NativeSharehandler>
         RenderTexture.ReleaseTemporary(tempRT);
 
         byte[] bytes = CapturedScreenshot.EncodeToPNG();
-        string filename = ScreenshotName + ".png";
+        string filename = Path.Combine(Application.persistentDataPath, ScreenshotName);
 
         File.WriteAllBytes(filename, bytes);
     }

@@ -80,6 +80,9 @@ public class OfferScript : MonoBehaviour
 
         System.DateTime time = new System.DateTime(System.Convert.ToInt64(PhoenixOfferModel.ValidOffer));
         System.TimeSpan span = time.Subtract(System.DateTime.Now);
+        // A passed expiry counts as no time left.
+        if (span < System.TimeSpan.Zero)
+            span = System.TimeSpan.Zero;
         // Under a day shows "05H:03M:09S". Otherwise days are rounded up, so 2 days 4 hours reads
         // "3 days".
         if (span.Days == 0)

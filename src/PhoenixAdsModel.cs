@@ -750,10 +750,10 @@ public class PhoenixAdsModel
             {
                 // Each Java call depends on the one before it, so the class, field, method and
                 // setting names in ColorData must stay consistent with one another.
-                AndroidJavaClass hostClass = new AndroidJavaClass(ColorData.DeviceIdHostClass);
-                AndroidJavaObject hostObject = hostClass.GetStatic<AndroidJavaObject>(ColorData.DeviceIdHostField);
-                AndroidJavaObject resolver = hostObject.Call<AndroidJavaObject>(ColorData.DeviceIdResolverMethod);
-                AndroidJavaClass settingsClass = new AndroidJavaClass(ColorData.DeviceIdSettingsClass);
+                using AndroidJavaClass hostClass = new AndroidJavaClass(ColorData.DeviceIdHostClass);
+                using AndroidJavaObject hostObject = hostClass.GetStatic<AndroidJavaObject>(ColorData.DeviceIdHostField);
+                using AndroidJavaObject resolver = hostObject.Call<AndroidJavaObject>(ColorData.DeviceIdResolverMethod);
+                using AndroidJavaClass settingsClass = new AndroidJavaClass(ColorData.DeviceIdSettingsClass);
                 return settingsClass.CallStatic<string>(ColorData.DeviceIdGetMethod, resolver, ColorData.DeviceIdSettingName);
             }
 

@@ -39,9 +39,8 @@ public class PhoenixNotificationModel : MonoBehaviour
         DatabaseScript.SetDataWithoutKey(GlobalConst.KServerNotification, modelData, true);
         RootNotificationObject data = JsonUtility.FromJson<RootNotificationObject>(modelData);
 
-        // Only the Android list count is checked, even on other platforms where the iOS list is
-        // the one used.
-        if (data.Android.ReminderMessage.Count != 0)
+        // The list of the platform in use must hold a message.
+        if ((Application.platform == RuntimePlatform.Android ? data.Android : data.iOS).ReminderMessage.Count != 0)
         {
             System.Random rands = new System.Random();
 

@@ -93,6 +93,9 @@ static class 噄
         int[] triangles = ReadTriangles(reader, triangleCount);
 
         var mesh = new Mesh();
+        // 16-bit indices reach only 65535 vertices, so a larger mesh needs 32-bit ones.
+        if (vertexCount > 65535)
+            mesh.indexFormat = UnityEngine.Rendering.IndexFormat.UInt32;
         // Vertices must be set before triangles, or Unity rejects indices past the vertex count.
         mesh.vertices = vertices;
         mesh.triangles = triangles;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class LaunchTests : GameTest
@@ -76,6 +77,10 @@ public class LaunchTests : GameTest
         var names = Enumerable.Range(0, tiles.childCount).Select(i => tiles.GetChild(i).name);
         Assert.Equal(new[] { "Favourite" }.Concat(Enum.GetNames(typeof(LevelModel.LevelGameTypes))), names);
         Assert.Equal("Cute_0", tiles.GetChild(5).GetComponent<PhoenixItem>().itemName);
+
+        SceneManager.LoadScene(Scenes.Loading);
+        Engine.Run(6);
+        Assert.Equal(12, LevelModel.level.Count);
     }
 
     [Fact]

@@ -95,6 +95,10 @@ public class ModelTests : GameTest
 
         Assert.Contains(PhoenixNotificationModel.ReminderMessage, new[] { "a", "b" });
         Assert.Equal(86400, PhoenixNotificationModel.NotificationTime);
+
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        PhoenixNotificationModel.SetData();
+        Assert.Contains(PhoenixNotificationModel.ReminderMessage, new[] { "a", "b" });
     }
 
     [Fact]
@@ -181,6 +185,23 @@ public class ModelTests : GameTest
         Assert.Equal(2, meshes.Count);
         Assert.Equal(quad.triangles, meshes[1].triangles);
         Assert.Equal(1f, meshes[1].vertices[2].y);
+
+        var large = new Mesh { indexFormat = UnityEngine.Rendering.IndexFormat.UInt32, vertices = new Vector3[70000], triangles = new[] { 0, 1, 69999 } };
+        Mesh reloaded = 噄.匆(噄.刏(new[] { large }))[0];
+        Assert.Equal(70000, reloaded.vertexCount);
+        Assert.Equal(large.triangles, reloaded.triangles);
+    }
+
+    [Fact]
+    public void AnUntrustedCertificateIsRefused()
+    {
+        using var key = System.Security.Cryptography.RSA.Create(2048);
+        var request = new System.Security.Cryptography.X509Certificates.CertificateRequest("CN=127.0.0.1", key, System.Security.Cryptography.HashAlgorithmName.SHA256, System.Security.Cryptography.RSASignaturePadding.Pkcs1);
+        using var certificate = request.CreateSelfSigned(DateTimeOffset.Now.AddDays(-1), DateTimeOffset.Now.AddDays(1));
+        using var chain = new System.Security.Cryptography.X509Certificates.X509Chain();
+        chain.Build(certificate);
+
+        Assert.False(new GameObject("Http").AddComponent<HttpScript>().MyRemoteCertificateValidationCallback(null, certificate, chain, System.Net.Security.SslPolicyErrors.RemoteCertificateChainErrors));
     }
 
     class Settings

@@ -147,9 +147,13 @@ public class PopupTests : GameTest
         string screenshot = Application.persistentDataPath + "/" + int.MaxValue + ".png";
         Assert.True(File.Exists(screenshot));
         Assert.Contains("file://" + screenshot, Output());
+        GameController.instance.ShareScreenshot();
+        Engine.Run(Time.deltaTime);
+        Assert.Single(Output().Split("file://").Skip(1));
 
         NativeSharehandler.Instance.CaptureScreenShot();
         Engine.Run(0.2f);
+        Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Screenshot.png")));
         NativeSharehandler.Instance.Share();
         Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "Screenshot.png")));
     }

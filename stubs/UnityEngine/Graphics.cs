@@ -200,9 +200,24 @@ namespace UnityEngine
 
     public class Mesh : Object
     {
-        public Vector3[] vertices = new Vector3[0];
-        public int[] triangles = new int[0];
+        Vector3[] vertexArray = new Vector3[0];
+        int[] indexArray = new int[0];
+        public Rendering.IndexFormat indexFormat = Rendering.IndexFormat.UInt16;
         public Vector3[] normals = new Vector3[0];
+
+        /// <summary>A 16-bit index format holds at most 65535 vertices: more are refused with an error.</summary>
+        public Vector3[] vertices
+        {
+            get { return vertexArray; }
+            set { if (indexFormat == Rendering.IndexFormat.UInt16 && value.Length > 65535) Debug.LogError("Mesh.vertices is too large"); else vertexArray = value; }
+        }
+
+        /// <summary>Indices past the vertex count are refused with an error.</summary>
+        public int[] triangles
+        {
+            get { return indexArray; }
+            set { if (Array.Exists(value, i => i >= vertexArray.Length)) Debug.LogError("Mesh.triangles is out of bounds"); else indexArray = value; }
+        }
 
         public int vertexCount { get { return vertices.Length; } }
 
@@ -234,4 +249,9 @@ namespace UnityEngine
     {
         public Mesh sharedMesh;
     }
+}
+
+namespace UnityEngine.Rendering
+{
+    public enum IndexFormat { UInt16, UInt32 }
 }

@@ -17,9 +17,9 @@ namespace AudienceNetwork.Utility
 
         private static IAdUtilityBridge createInstance()
         {
-            // Only the macOS editor gets this base class with fixed values; every other platform
-            // gets the Android bridge.
-            if (Application.platform != RuntimePlatform.OSXEditor)
+            // Only Android gets the Android bridge; every other platform gets this base class with
+            // fixed values.
+            if (Application.platform == RuntimePlatform.Android)
             {
                 return new AdUtilityBridgeAndroid();
             }
