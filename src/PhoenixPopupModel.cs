@@ -95,9 +95,9 @@ public class PhoenixPopupModel : MonoBehaviour
     {
         msgList.Add(new Messages
         {
-            Title = GlobalConst.DOozyT,
+            Title = GlobalConst.kOopsTitle,
             Message = GlobalConst.kWatchVideoMsg,
-            btnText1 = GlobalConst.kk,
+            btnText1 = GlobalConst.kOk,
             btnText2 = string.Empty,
             btnText3 = string.Empty,
             btnType = BtnType.OneButton,
@@ -109,9 +109,9 @@ public class PhoenixPopupModel : MonoBehaviour
 
         msgList.Add(new Messages()
         {
-            Title = GlobalConst.DOozyT,
+            Title = GlobalConst.kOopsTitle,
             Message = GlobalConst.kCrossPromoMsg,
-            btnText1 = GlobalConst.kk,
+            btnText1 = GlobalConst.kOk,
             btnText2 = string.Empty,
             btnText3 = string.Empty,
             btnType = BtnType.OneButton,
@@ -122,7 +122,7 @@ public class PhoenixPopupModel : MonoBehaviour
 
         msgList.Add(new Messages
         {
-            Title = GlobalConst.DNot,
+            Title = GlobalConst.kNotEnoughTitle,
             Message = GlobalConst.kNoCoinmsg,
             btnText1 = GlobalConst.DOkT,
             btnText2 = GlobalConst.kNo,
@@ -137,7 +137,7 @@ public class PhoenixPopupModel : MonoBehaviour
         {
             Title = GlobalConst.kupgradation,
             Message = GlobalConst.kUnderMaintain,
-            btnText1 = GlobalConst.kk,
+            btnText1 = GlobalConst.kOk,
             btnText2 = string.Empty,
             btnText3 = string.Empty,
             btnType = BtnType.OneButton,
@@ -200,7 +200,7 @@ public class PhoenixPopupModel : MonoBehaviour
 
         msgList.Add(new Messages()
         {
-            Title = GlobalConst.DOozyT,
+            Title = GlobalConst.kOopsTitle,
             Message = GlobalConst.dUnlockMsg,
             btnText1 = GlobalConst.KOkay,
             btnText2 = string.Empty,
@@ -255,7 +255,7 @@ public class PhoenixPopupModel : MonoBehaviour
         {
             Title = GlobalConst.dRatingT + PhoenixGameInfoModel.GameName,
             Message = GlobalConst.dratingMsg,
-            btnText1 = GlobalConst.drattit,
+            btnText1 = GlobalConst.kRateNow,
             btnText2 = GlobalConst.dNotInterest,
             btnText3 = string.Empty,
             btnType = BtnType.TwoButton,
@@ -280,7 +280,7 @@ public class PhoenixPopupModel : MonoBehaviour
         msgList.Add(new Messages()
         {
             Title = GlobalConst.VersionUpdate,
-            Message = GlobalConst.k,
+            Message = GlobalConst.kVersionMsg,
             btnText1 = GlobalConst.KUpdate,
             btnText2 = GlobalConst.kRemindme,
             btnText3 = string.Empty,
@@ -293,7 +293,7 @@ public class PhoenixPopupModel : MonoBehaviour
         msgList.Add(new Messages()
         {
             Title = GlobalConst.VersionUpdate,
-            Message = GlobalConst.k,
+            Message = GlobalConst.kVersionMsg,
             btnText1 = GlobalConst.KUpdate,
             btnText2 = string.Empty,
             btnText3 = string.Empty,
@@ -305,7 +305,7 @@ public class PhoenixPopupModel : MonoBehaviour
 
         msgList.Add(new Messages()
         {
-            Title = GlobalConst.DOozyT,
+            Title = GlobalConst.kOopsTitle,
             Message = GlobalConst.kcUnlockMsg,
             btnText1 = GlobalConst.KOkay,
             btnText2 = string.Empty,
@@ -319,7 +319,7 @@ public class PhoenixPopupModel : MonoBehaviour
         // Marked OneButton, so the second text is not shown.
         msgList.Add(new Messages()
         {
-            Title = GlobalConst.DDevils,
+            Title = GlobalConst.kNoCoinsTitle,
             Message = GlobalConst.dCharacterMsg,
             btnText1 = GlobalConst.KOkay,
             btnText2 = GlobalConst.KCancel,
@@ -334,7 +334,7 @@ public class PhoenixPopupModel : MonoBehaviour
         {
             Title = GlobalConst.DPermission,
             Message = GlobalConst.kPermMsg,
-            btnText1 = GlobalConst.kOpayPage,
+            btnText1 = GlobalConst.kOpenSettings,
             btnText2 = string.Empty,
             btnText3 = string.Empty,
             btnType = BtnType.OneButton,
@@ -348,7 +348,7 @@ public class PhoenixPopupModel : MonoBehaviour
         {
             Title = GlobalConst.dRatingT + PhoenixGameInfoModel.GameName,
             Message = GlobalConst.dratingMsg,
-            btnText1 = GlobalConst.drattit,
+            btnText1 = GlobalConst.kRateNow,
             btnText2 = GlobalConst.dNotInterest,
             btnText3 = string.Empty,
             btnType = BtnType.TwoButton,
@@ -359,9 +359,9 @@ public class PhoenixPopupModel : MonoBehaviour
 
         msgList.Add(new Messages()
         {
-            Title = GlobalConst.DDevils,
+            Title = GlobalConst.kNoCoinsTitle,
             Message = GlobalConst.dReviveMsg,
-            btnText1 = GlobalConst.KReflect,
+            btnText1 = GlobalConst.dYes,
             btnText2 = GlobalConst.kNo,
             btnText3 = string.Empty,
             btnType = BtnType.TwoButton,
@@ -372,9 +372,9 @@ public class PhoenixPopupModel : MonoBehaviour
 
         msgList.Add(new Messages()
         {
-            Title = GlobalConst.DNApp,
+            Title = GlobalConst.kExitTitle,
             Message = GlobalConst.dExitMsg,
-            btnText1 = GlobalConst.KReflect,
+            btnText1 = GlobalConst.dYes,
             btnText2 = GlobalConst.kNo,
             btnText3 = string.Empty,
             btnType = BtnType.TwoButton,
@@ -385,8 +385,8 @@ public class PhoenixPopupModel : MonoBehaviour
 
         msgList.Add(new Messages()
         {
-            Title = GlobalConst.DOozyT,
-            Message = GlobalConst.DOweval,
+            Title = GlobalConst.kOopsTitle,
+            Message = GlobalConst.kWaitVideoMsg,
             btnText1 = GlobalConst.KOkay,
             btnText2 = string.Empty,
             btnText3 = string.Empty,
@@ -398,7 +398,7 @@ public class PhoenixPopupModel : MonoBehaviour
 
         msgList.Add(new Messages()
         {
-            Title = GlobalConst.DOozyT,
+            Title = GlobalConst.kOopsTitle,
             Message = GlobalConst.dPoorConection,
             btnText1 = GlobalConst.KOkay,
             btnText2 = string.Empty,
@@ -413,7 +413,7 @@ public class PhoenixPopupModel : MonoBehaviour
         {
             Title = GlobalConst.kReset,
             Message = GlobalConst.kResetMsg,
-            btnText1 = GlobalConst.KReflect,
+            btnText1 = GlobalConst.dYes,
             btnText2 = GlobalConst.kNo,
             btnText3 = string.Empty,
             btnType = BtnType.TwoButton,

@@ -105,7 +105,7 @@ public class AdsTests : GameTest
 
         GameController.instance.PaintBtn();
 
-        Assert.Contains("ShowAlert(" + GlobalConst.DOozyT + ", " + GlobalConst.DOweval, Output());
+        Assert.Contains("ShowAlert(" + GlobalConst.kOopsTitle + ", " + GlobalConst.kWaitVideoMsg, Output());
     }
 
     [Fact]

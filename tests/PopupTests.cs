@@ -168,14 +168,14 @@ public class PopupTests : GameTest
 
         VersionModel.VersionCode = "1.1";
         VersionUpdater.Instance.CheckUpdateAvailable();
-        Assert.Contains("ShowAlert(" + GlobalConst.VersionUpdate + ", " + GlobalConst.k + ", Update|Remind me later", Output());
+        Assert.Contains("ShowAlert(" + GlobalConst.VersionUpdate + ", " + GlobalConst.kVersionMsg + ", Update|Remind me later", Output());
         Answer(1);
         VersionUpdater.Instance.CheckUpdateAvailable();
         Assert.DoesNotContain("ShowAlert", Output());
 
         VersionModel.isHardUpdate = true;
         VersionUpdater.Instance.CheckUpdateAvailable();
-        Assert.Contains("ShowAlert(" + GlobalConst.VersionUpdate + ", " + GlobalConst.k + ", Update,", Output());
+        Assert.Contains("ShowAlert(" + GlobalConst.VersionUpdate + ", " + GlobalConst.kVersionMsg + ", Update,", Output());
     }
 
     [Fact]

@@ -31,7 +31,7 @@ namespace AlneZo
 
         public static MobileNativeAlert Alert(string title, string message)
         {
-            return Show(title, message, GlobalConst.kk);
+            return Show(title, message, GlobalConst.kOk);
         }
 
         public static void ShowToast(string message, bool isLongToast)
