@@ -50,7 +50,7 @@ public class GameManager : Singleton<GameManager>
 
     public static void GameState(GameManagerModel.GameState state)
     {
-        GameManagerModel.AlneZotateChanged(state);
+        GameManagerModel.ChangeGameState(state);
     }
 
     public void GameOver()

@@ -29,7 +29,7 @@ public class GameManagerModel : MonoBehaviour
 
     internal static bool isMultiTouchSupport = false;
 
-    public static void AlneZotateChanged(GameState newState)
+    public static void ChangeGameState(GameState newState)
     {
         // Stored before raising the event, so handlers reading _gameState see the new state.
         _gameState = newState;
@@ -38,7 +38,7 @@ public class GameManagerModel : MonoBehaviour
 
     public static void SetData()
     {
-        GameManagerModel.AlneZotateChanged(GameManagerModel.GameState.Prepare);
+        GameManagerModel.ChangeGameState(GameManagerModel.GameState.Prepare);
         GameManagerModel.SetMultiTouch(GameManagerModel.isMultiTouchSupport);
     }
 
