@@ -67,41 +67,41 @@ namespace AlneZo
             // At least one message must be configured for every requested condition. First()
             // throws InvalidOperationException on an empty list, and only the first matching entry
             // is ever used.
-            var lisnum = (from a in PhoenixPopupModel.msgList where a.btnCondition == BtnCondition select a).ToList();
+            var messages = (from a in PhoenixPopupModel.msgList where a.btnCondition == BtnCondition select a).ToList();
             // When the requested message needs a connection and the device is offline, the offline
             // notice is shown instead and the requested popup is never shown.
-            if ((from a in lisnum.ToList() select a).First().isInternet == true && (Application.internetReachability == NetworkReachability.NotReachable))
+            if (messages.First().isInternet == true && (Application.internetReachability == NetworkReachability.NotReachable))
             {
-                var listm = (from a in PhoenixPopupModel.msgList where a.btnCondition == PhoenixPopupModel.BtnCondition.Internet select a).ToList();
+                var internetMessages = (from a in PhoenixPopupModel.msgList where a.btnCondition == PhoenixPopupModel.BtnCondition.Internet select a).ToList();
 
                 // Without a configured Internet message, nothing is shown, and the method still
                 // returns. PopupType keeps the requested condition in that case.
-                if (listm.ToList().Count > 0)
+                if (internetMessages.Count > 0)
                 {
-                    PhoenixPopupModel.ButtonType = (from a in listm.ToList() select a).First().btnType;
+                    PhoenixPopupModel.ButtonType = internetMessages.First().btnType;
                     PhoenixPopupModel.PopupType = PhoenixPopupModel.BtnCondition.Internet;
 
                     // IsCustomAlwaysPopUp takes precedence over the message's own showCutomPop
                     // flag.
                     if (PhoenixPopupModel.IsCustomAlwaysPopUp)
                     {
-                        PhoenixPopupModel.CustomPopUpTitle = (from a in listm.ToList() select a).First().Title;
-                        PhoenixPopupModel.CustomPopUpMsg = (from a in listm.ToList() select a).First().Message;
-                        PhoenixPopupModel.CustomPopUpButtonText1 = (from a in listm.ToList() select a).First().btnText1;
+                        PhoenixPopupModel.CustomPopUpTitle = internetMessages.First().Title;
+                        PhoenixPopupModel.CustomPopUpMsg = internetMessages.First().Message;
+                        PhoenixPopupModel.CustomPopUpButtonText1 = internetMessages.First().btnText1;
                         PhoenixPopup.Instance.CustomPopUp();
                     }
-                    else if ((from a in listm.ToList() select a).First().showCutomPop)
+                    else if (internetMessages.First().showCutomPop)
                     {
-                        PhoenixPopupModel.CustomPopUpTitle = (from a in listm.ToList() select a).First().Title;
-                        PhoenixPopupModel.CustomPopUpMsg = (from a in listm.ToList() select a).First().Message;
-                        PhoenixPopupModel.CustomPopUpButtonText1 = (from a in listm.ToList() select a).First().btnText1;
+                        PhoenixPopupModel.CustomPopUpTitle = internetMessages.First().Title;
+                        PhoenixPopupModel.CustomPopUpMsg = internetMessages.First().Message;
+                        PhoenixPopupModel.CustomPopUpButtonText1 = internetMessages.First().btnText1;
                         PhoenixPopup.Instance.CustomPopUp();
                     }
                     else
                     {
                         // The offline notice only ever shows a single button, whatever btnType it
                         // is configured with.
-                        MobileNativeAlert alert = MobileNativeAlert.ShowOneButtonAlert((from a in listm.ToList() select a).First().Title, (from a in listm.ToList() select a).First().Message, (from a in listm.ToList() select a).First().btnText1);
+                        MobileNativeAlert alert = MobileNativeAlert.ShowOneButtonAlert(internetMessages.First().Title, internetMessages.First().Message, internetMessages.First().btnText1);
                         if (alert != null)
                         {
                             // If no alert comes back, no callback is registered, so no button
@@ -120,87 +120,87 @@ namespace AlneZo
 
             // ButtonType is set before rendering, so the custom popup can read which layout to
             // use. A btnType other than the three handled below shows nothing.
-            PhoenixPopupModel.ButtonType = (from a in lisnum.ToList() select a).First().btnType;
+            PhoenixPopupModel.ButtonType = messages.First().btnType;
 
-            if ((from a in lisnum.ToList() select a).First().btnType == PhoenixPopupModel.BtnType.OneButton)
+            if (messages.First().btnType == PhoenixPopupModel.BtnType.OneButton)
             {
                 if (PhoenixPopupModel.IsCustomAlwaysPopUp)
                 {
-                    PhoenixPopupModel.CustomPopUpTitle = (from a in lisnum.ToList() select a).First().Title;
-                    PhoenixPopupModel.CustomPopUpMsg = (from a in lisnum.ToList() select a).First().Message;
-                    PhoenixPopupModel.CustomPopUpButtonText1 = (from a in lisnum.ToList() select a).First().btnText1;
+                    PhoenixPopupModel.CustomPopUpTitle = messages.First().Title;
+                    PhoenixPopupModel.CustomPopUpMsg = messages.First().Message;
+                    PhoenixPopupModel.CustomPopUpButtonText1 = messages.First().btnText1;
                     PhoenixPopup.Instance.CustomPopUp();
                 }
-                else if ((from a in lisnum.ToList() select a).First().showCutomPop)
+                else if (messages.First().showCutomPop)
                 {
-                    PhoenixPopupModel.CustomPopUpTitle = (from a in lisnum.ToList() select a).First().Title;
-                    PhoenixPopupModel.CustomPopUpMsg = (from a in lisnum.ToList() select a).First().Message;
-                    PhoenixPopupModel.CustomPopUpButtonText1 = (from a in lisnum.ToList() select a).First().btnText1;
+                    PhoenixPopupModel.CustomPopUpTitle = messages.First().Title;
+                    PhoenixPopupModel.CustomPopUpMsg = messages.First().Message;
+                    PhoenixPopupModel.CustomPopUpButtonText1 = messages.First().btnText1;
                     PhoenixPopup.Instance.CustomPopUp();
                 }
                 else
                 {
-                    MobileNativeAlert alert = MobileNativeAlert.ShowOneButtonAlert((from a in lisnum.ToList() select a).First().Title, (from a in lisnum.ToList() select a).First().Message, (from a in lisnum.ToList() select a).First().btnText1);
+                    MobileNativeAlert alert = MobileNativeAlert.ShowOneButtonAlert(messages.First().Title, messages.First().Message, messages.First().btnText1);
                     if (alert != null)
                     {
                         alert.OnComplete += OnIosRatingDialogCallback;
                     }
                 }
             }
-            else if ((from a in lisnum.ToList() select a).First().btnType == PhoenixPopupModel.BtnType.TwoButton)
+            else if (messages.First().btnType == PhoenixPopupModel.BtnType.TwoButton)
             {
                 if (PhoenixPopupModel.IsCustomAlwaysPopUp)
                 {
-                    PhoenixPopupModel.CustomPopUpTitle = (from a in lisnum.ToList() select a).First().Title;
-                    PhoenixPopupModel.CustomPopUpMsg = (from a in lisnum.ToList() select a).First().Message;
+                    PhoenixPopupModel.CustomPopUpTitle = messages.First().Title;
+                    PhoenixPopupModel.CustomPopUpMsg = messages.First().Message;
                     // The two-button custom layout fills text slots 2 and 3 from btnText1 and
                     // btnText2. Slot 1 keeps whatever text an earlier popup put there.
-                    PhoenixPopupModel.CustomPopUpButtonText2 = (from a in lisnum.ToList() select a).First().btnText1;
-                    PhoenixPopupModel.CustomPopUpButtonText3 = (from a in lisnum.ToList() select a).First().btnText2;
+                    PhoenixPopupModel.CustomPopUpButtonText2 = messages.First().btnText1;
+                    PhoenixPopupModel.CustomPopUpButtonText3 = messages.First().btnText2;
                     PhoenixPopup.Instance.CustomPopUp();
                 }
-                else if ((from a in lisnum.ToList() select a).First().showCutomPop)
+                else if (messages.First().showCutomPop)
                 {
-                    PhoenixPopupModel.CustomPopUpTitle = (from a in lisnum.ToList() select a).First().Title;
-                    PhoenixPopupModel.CustomPopUpMsg = (from a in lisnum.ToList() select a).First().Message;
-                    PhoenixPopupModel.CustomPopUpButtonText2 = (from a in lisnum.ToList() select a).First().btnText1;
-                    PhoenixPopupModel.CustomPopUpButtonText3 = (from a in lisnum.ToList() select a).First().btnText2;
+                    PhoenixPopupModel.CustomPopUpTitle = messages.First().Title;
+                    PhoenixPopupModel.CustomPopUpMsg = messages.First().Message;
+                    PhoenixPopupModel.CustomPopUpButtonText2 = messages.First().btnText1;
+                    PhoenixPopupModel.CustomPopUpButtonText3 = messages.First().btnText2;
                     PhoenixPopup.Instance.CustomPopUp();
                 }
                 else
                 {
-                    MobileNativeAlert alert = MobileNativeAlert.ShowTwoButtonAlert((from a in lisnum.ToList() select a).First().Title, (from a in lisnum.ToList() select a).First().Message, (from a in lisnum.ToList() select a).First().btnText1, (from a in lisnum.ToList() select a).First().btnText2);
+                    MobileNativeAlert alert = MobileNativeAlert.ShowTwoButtonAlert(messages.First().Title, messages.First().Message, messages.First().btnText1, messages.First().btnText2);
                     if (alert != null)
                     {
                         alert.OnComplete += OnIosRatingDialogCallback;
                     }
                 }
             }
-            else if ((from a in lisnum.ToList() select a).First().btnType == PhoenixPopupModel.BtnType.ThreeButton)
+            else if (messages.First().btnType == PhoenixPopupModel.BtnType.ThreeButton)
             {
                 if (PhoenixPopupModel.IsCustomAlwaysPopUp)
                 {
-                    PhoenixPopupModel.CustomPopUpTitle = (from a in lisnum.ToList() select a).First().Title;
-                    PhoenixPopupModel.CustomPopUpMsg = (from a in lisnum.ToList() select a).First().Message;
-                    PhoenixPopupModel.CustomPopUpButtonText1 = (from a in lisnum.ToList() select a).First().btnText1;
-                    PhoenixPopupModel.CustomPopUpButtonText2 = (from a in lisnum.ToList() select a).First().btnText2;
-                    PhoenixPopupModel.CustomPopUpButtonText3 = (from a in lisnum.ToList() select a).First().btnText3;
+                    PhoenixPopupModel.CustomPopUpTitle = messages.First().Title;
+                    PhoenixPopupModel.CustomPopUpMsg = messages.First().Message;
+                    PhoenixPopupModel.CustomPopUpButtonText1 = messages.First().btnText1;
+                    PhoenixPopupModel.CustomPopUpButtonText2 = messages.First().btnText2;
+                    PhoenixPopupModel.CustomPopUpButtonText3 = messages.First().btnText3;
                     PhoenixPopup.Instance.CustomPopUp();
 
                 }
-                else if ((from a in lisnum.ToList() select a).First().showCutomPop)
+                else if (messages.First().showCutomPop)
                 {
-                    PhoenixPopupModel.CustomPopUpTitle = (from a in lisnum.ToList() select a).First().Title;
-                    PhoenixPopupModel.CustomPopUpMsg = (from a in lisnum.ToList() select a).First().Message;
-                    PhoenixPopupModel.CustomPopUpButtonText1 = (from a in lisnum.ToList() select a).First().btnText1;
-                    PhoenixPopupModel.CustomPopUpButtonText2 = (from a in lisnum.ToList() select a).First().btnText2;
-                    PhoenixPopupModel.CustomPopUpButtonText3 = (from a in lisnum.ToList() select a).First().btnText3;
+                    PhoenixPopupModel.CustomPopUpTitle = messages.First().Title;
+                    PhoenixPopupModel.CustomPopUpMsg = messages.First().Message;
+                    PhoenixPopupModel.CustomPopUpButtonText1 = messages.First().btnText1;
+                    PhoenixPopupModel.CustomPopUpButtonText2 = messages.First().btnText2;
+                    PhoenixPopupModel.CustomPopUpButtonText3 = messages.First().btnText3;
                     PhoenixPopup.Instance.CustomPopUp();
 
                 }
                 else
                 {
-                    MobileNativeAlert alert = MobileNativeAlert.ShowThreeButtonAlert((from a in lisnum.ToList() select a).First().Title, (from a in lisnum.ToList() select a).First().Message, (from a in lisnum.ToList() select a).First().btnText1, (from a in lisnum.ToList() select a).First().btnText2, (from a in lisnum.ToList() select a).First().btnText3);
+                    MobileNativeAlert alert = MobileNativeAlert.ShowThreeButtonAlert(messages.First().Title, messages.First().Message, messages.First().btnText1, messages.First().btnText2, messages.First().btnText3);
                     if (alert != null)
                     {
                         alert.OnComplete += OnIosRatingDialogCallback;
@@ -280,8 +280,8 @@ namespace AlneZo
         {
             // Convert.ToInt16 throws FormatException on non-numeric text and OverflowException
             // outside the range -32768 to 32767. A null string yields 0, which maps to ButtonOne.
-            int pushcount = Convert.ToInt16(BtnAction);
-            DefaultCallback(ConvertToBtnAction(pushcount));
+            int buttonIndex = Convert.ToInt16(BtnAction);
+            DefaultCallback(ConvertToBtnAction(buttonIndex));
             // Instance is cleared before the object is destroyed, so it never refers to a
             // destroyed receiver.
             Instance = null;
