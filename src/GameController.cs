@@ -69,9 +69,9 @@ public class GameController : MonoBehaviour
 			Destroy(HomeScript.Instance.gridLayout.transform.GetChild(i).gameObject);
 		}
 
-		List<string> workingAray = phoenixUtils.BuildListFromString<string>(DatabaseScript.GetDataWithoutKey(Constants.ITEM_1, string.Empty));
+		List<string> savedWorks = phoenixUtils.BuildListFromString<string>(DatabaseScript.GetDataWithoutKey(Constants.ITEM_1, string.Empty));
 
-		GameObject go = Instantiate(HomeScript.Instance.item) as GameObject;
+		GameObject go = Instantiate(HomeScript.Instance.item);
 		go.transform.SetParent(HomeScript.Instance.gridLayout.transform);
 		go.name = "Favourite";
 		go.transform.localScale = Vector3.one;
@@ -105,19 +105,19 @@ public class GameController : MonoBehaviour
 
 			go.GetComponent<PhoenixItem>().itemName = LevelModel.level[0].Type + "_" + LevelModel.level[0].Index;
 		}
-		for (int jp=0; jp < LevelModel.level.Count; jp++)
+		for (int i = 0; i < LevelModel.level.Count; i++)
 		{
-			if (workingAray.Count != 0)
+			if (savedWorks.Count != 0)
 			{
-				for (int fv = 0; fv < LevelModel.level.Count; fv++)
+				for (int j = 0; j < LevelModel.level.Count; j++)
 				{
-					var gg = LevelModel.level[fv].Type + "_" + LevelModel.level[fv].Index;
+					var itemName = LevelModel.level[j].Type + "_" + LevelModel.level[j].Index;
 
 					// Only the last entry of the saved works list is matched, so the Favourite
 					// tile shows the most recently added work.
-					if (workingAray[workingAray.Count - 1] == gg)
+					if (savedWorks[savedWorks.Count - 1] == itemName)
 					{
-						path = "Puzzles/" + LevelModel.level[fv].Type + "/" + LevelModel.level[fv].Index + "/";
+						path = "Puzzles/" + LevelModel.level[j].Type + "/" + LevelModel.level[j].Index + "/";
 						allSprites = Resources.LoadAll<Sprite>(path);
 						foreach (Sprite s in allSprites)
 						{
@@ -130,7 +130,7 @@ public class GameController : MonoBehaviour
 								go.GetComponent<PhoenixItem>().grayImage = s;
 							}
 						}
-						go.GetComponent<PhoenixItem>().itemName = LevelModel.level[fv].Type + "_" + LevelModel.level[fv].Index;
+						go.GetComponent<PhoenixItem>().itemName = LevelModel.level[j].Type + "_" + LevelModel.level[j].Index;
 					}
 				}
 			}
@@ -143,10 +143,10 @@ public class GameController : MonoBehaviour
 		string[] names = Enum.GetNames(typeof(LevelModel.LevelGameTypes));
 		for (int i = 0; i < names.Length; i++)
 		{
-			string Name = names[i];
-			go = Instantiate(HomeScript.Instance.item) as GameObject;
+			string typeName = names[i];
+			go = Instantiate(HomeScript.Instance.item);
 			go.transform.SetParent(HomeScript.Instance.gridLayout.transform);
-			go.name = Name;
+			go.name = typeName;
 			go.transform.localScale = Vector3.one;
 			if (Convert.ToSingle(Screen.width) / Convert.ToSingle(Screen.height) == (3f / 4f)) //..- ipod
 			{
@@ -163,7 +163,7 @@ public class GameController : MonoBehaviour
 
 			// Matching is by the string form of Type. lvl[0] below assumes every enum value has at
 			// least one level, otherwise it throws.
-			List<Levels> lvl = LevelModel.level.Where(a => a.Type.ToString() == Name).ToList();
+			List<Levels> lvl = LevelModel.level.Where(a => a.Type.ToString() == typeName).ToList();
 
 			path = "Puzzles/" + lvl[0].Type + "/" + lvl[0].Index + "/";
 			allSprites = Resources.LoadAll<Sprite>(path);
@@ -179,14 +179,14 @@ public class GameController : MonoBehaviour
 				}
 			}
 			go.GetComponent<PhoenixItem>().itemName = lvl[0].Type + "_" + lvl[0].Index;
-			if (workingAray.Count != 0)
+			if (savedWorks.Count != 0)
 			{
 				for (int j = 0; j < lvl.Count; j++)
 				{
-					var gg = lvl[j].Type + "_" + lvl[j].Index;
+					var itemName = lvl[j].Type + "_" + lvl[j].Index;
 					// Later matches overwrite earlier ones, so the tile shows the last saved work
 					// of this type in model order, not the latest saved.
-					if(workingAray.Contains(gg))
+					if(savedWorks.Contains(itemName))
 					{
 						path = "Puzzles/" + lvl[j].Type + "/" + lvl[j].Index + "/";
 						allSprites = Resources.LoadAll<Sprite>(path);
@@ -205,10 +205,10 @@ public class GameController : MonoBehaviour
 					}
 				}
 			}
-			go.transform.GetChild(1).GetChild(0).gameObject.GetComponent<Text>().text = Name;
+			go.transform.GetChild(1).GetChild(0).gameObject.GetComponent<Text>().text = typeName;
 			go.AddComponent<Button>();
 			go.GetComponent<Button>().onClick.RemoveAllListeners();
-			go.GetComponent<Button>().onClick.AddListener(delegate { CategoryBtn(Name); });
+			go.GetComponent<Button>().onClick.AddListener(delegate { CategoryBtn(typeName); });
 		}
 	}
 	public void CategoryBtn(string type)
@@ -235,7 +235,7 @@ public class GameController : MonoBehaviour
 		{
 			for (int i = 0; i < LevelModel.level.Count; i++)
 			{
-				PhoenixItem go = Instantiate(libraryItemPrefab) as PhoenixItem;
+				PhoenixItem go = Instantiate(libraryItemPrefab);
 				go.transform.SetParent(gridLayout.transform);
 				go.transform.localScale = Vector3.one;
 				//Image reolution-
@@ -293,7 +293,7 @@ public class GameController : MonoBehaviour
 			{
 				for (int i = 0; i < lvl.Count; i++)
 				{
-					PhoenixItem go = Instantiate(libraryItemPrefab) as PhoenixItem;
+					PhoenixItem go = Instantiate(libraryItemPrefab);
 					go.transform.SetParent(gridLayout.transform);
 					go.transform.localScale = Vector3.one;
 					//Image reolution-
@@ -356,7 +356,6 @@ public class GameController : MonoBehaviour
 		int[] timeArray = GetRealTimeFromTotalSeconds(Convert.ToDouble(PhoenixAdsModel.VideoTime));
 
 		TimeSpan timeSpan = new TimeSpan(timeArray[0], timeArray[1], 0);
-		double timeSpanInSec = timeSpan.TotalSeconds;
 		DateTime targetDate = DateTime.Now.Add(timeSpan);
 
 		// Stored with ToBinary so the local/UTC kind comes back with FromBinary in
@@ -397,7 +396,7 @@ public class GameController : MonoBehaviour
 			// TotalHours, not Hours, so durations over a day stay in the hour field. Minutes is
 			// only the 0–59 remainder.
 			hour = (int)timeSpanWithSeconds.TotalHours;
-			min = (int)timeSpanWithSeconds.Minutes;
+			min = timeSpanWithSeconds.Minutes;
 		}
 		catch { }
 		returnTimeArray[0] = hour;
@@ -407,7 +406,7 @@ public class GameController : MonoBehaviour
 
 	void AddItemToHome(PItem lItem)
 	{
-		PhoenixItem go = Instantiate(libraryItemPrefab) as PhoenixItem;
+		PhoenixItem go = Instantiate(libraryItemPrefab);
 
 		go.transform.SetParent(gridLayout.transform);
 		go.transform.SetAsLastSibling();
@@ -443,9 +442,9 @@ public class GameController : MonoBehaviour
 			DestroyImmediate(myWorkGridLayout.transform.GetChild(i).gameObject);
 		}
 
-		List<string> workingAray = phoenixUtils.BuildListFromString<string>(DatabaseScript.GetDataWithoutKey(Constants.ITEM_1, string.Empty));
+		List<string> savedWorks = phoenixUtils.BuildListFromString<string>(DatabaseScript.GetDataWithoutKey(Constants.ITEM_1, string.Empty));
 		// With no saved works only the "no work" message shows and the grid stays empty.
-		if (workingAray.Count == 0)
+		if (savedWorks.Count == 0)
 		{
 			nowork.SetActive(true);
 			return;
@@ -456,9 +455,9 @@ public class GameController : MonoBehaviour
 		{
 			var str = LevelModel.level[i].Type + "_" + LevelModel.level[i].Index;
 			// The grid follows level model order, not the order in which works were saved.
-			if(workingAray.Contains(str))
+			if(savedWorks.Contains(str))
 				{
-					PhoenixItem go = Instantiate(libraryItemPrefab) as PhoenixItem;
+					PhoenixItem go = Instantiate(libraryItemPrefab);
 
 					go.transform.SetParent(myWorkGridLayout.transform);
 					go.transform.localScale = Vector3.one;
@@ -494,11 +493,11 @@ public class GameController : MonoBehaviour
 				}
 		}
 		// With a single work, an empty RectTransform is added as a second grid cell.
-		if(workingAray.Count == 1)
+		if(savedWorks.Count == 1)
 		{
-			var GO1 = new GameObject("GO");
-			GO1.AddComponent<RectTransform>();
-			GO1.transform.SetParent(myWorkGridLayout.transform);
+			var spacer = new GameObject("GO");
+			spacer.AddComponent<RectTransform>();
+			spacer.transform.SetParent(myWorkGridLayout.transform);
 		}
 		MyworkScroll.value = 1;
 	}
