@@ -41,39 +41,39 @@ public class PhoenixManager : MonoBehaviour
         PhoenixIAPModel.AddProduct();
         tempObject = Instantiate(Prefab);
         tempObject.name = "PhoenixIAPHandler";
-        PhoenixIAP tempIAP = tempObject.AddComponent<PhoenixIAP>();
-        PhoenixIAPManager tempIAPManager = tempObject.AddComponent<PhoenixIAPManager>();
+        tempObject.AddComponent<PhoenixIAP>();
+        tempObject.AddComponent<PhoenixIAPManager>();
 
         tempObject = Instantiate(Prefab);
         tempObject.name = "PhoenixCommonScript";
-        CommonScript tempCommon = tempObject.AddComponent<CommonScript>();
+        tempObject.AddComponent<CommonScript>();
 
         tempObject = Instantiate(Prefab);
         tempObject.name = "PhoenixAndroidPermissions";
-        UniAndroidPermission tempPermission = tempObject.AddComponent<UniAndroidPermission>();
-        PhoenixAndroidPermission tempInternalPermission = tempObject.AddComponent<PhoenixAndroidPermission>();
+        tempObject.AddComponent<UniAndroidPermission>();
+        tempObject.AddComponent<PhoenixAndroidPermission>();
 
         tempObject = Instantiate(Prefab);
         tempObject.name = "PhoenixMarketingSystem";
-        HttpScript tempHttpScript = tempObject.AddComponent<HttpScript>();
-        MarketingScript tempMarketing = tempObject.AddComponent<MarketingScript>();
+        tempObject.AddComponent<HttpScript>();
+        tempObject.AddComponent<MarketingScript>();
 
         tempObject = Instantiate(Prefab);
         tempObject.name = "PhoenixShareSystem";
-        NativeSharehandler tempShare = tempObject.AddComponent<NativeSharehandler>();
-        CanvasScreenShot tempCanvasShare = tempObject.AddComponent<CanvasScreenShot>();
+        tempObject.AddComponent<NativeSharehandler>();
+        tempObject.AddComponent<CanvasScreenShot>();
 
         tempObject = Instantiate(Prefab);
         tempObject.name = "PhoenixPushNotifications";
-        PhoenixNotification tempNotificationScript = tempObject.AddComponent<PhoenixNotification>();
+        tempObject.AddComponent<PhoenixNotification>();
 
         tempObject = Instantiate(Prefab);
         tempObject.name = "PhoenixVersionUpdater";
-        VersionUpdater tempVersionUpdater = tempObject.AddComponent<VersionUpdater>();
+        tempObject.AddComponent<VersionUpdater>();
 
         tempObject = Instantiate(Prefab);
         tempObject.name = "PhoenixAPI_Handler";
-        PhoenixAPI apiHandler = tempObject.AddComponent<PhoenixAPI>();
+        tempObject.AddComponent<PhoenixAPI>();
 
         // Scene_1 loads after a fixed 5-second delay, whether or not the helpers have finished
         // their setup.
