@@ -163,9 +163,8 @@ public class PhoenixAPI : Singleton<PhoenixAPI>
         }
         else
         {
-            string serverTime = lastSavedData;
             // The stored value is DateTime ticks, as written by ApiCall and here.
-            System.DateTime oldDate = new System.DateTime(System.Convert.ToInt64(serverTime));
+            System.DateTime oldDate = new System.DateTime(System.Convert.ToInt64(lastSavedData));
             if (System.DateTime.Now.Subtract(oldDate).TotalSeconds >= System.Convert.ToDouble(KeyDatabase.KUserSessionTime))
             {
                 ApiCallSaveInDB();
@@ -184,7 +183,7 @@ public class PhoenixAPI : Singleton<PhoenixAPI>
         if (lastSavedData != string.Empty)
         {
             // A stored install time in the future is moved to seven days before now.
-            if (System.Convert.ToInt64(lastSavedData) > System.Convert.ToInt64(System.DateTime.Now.Ticks.ToString()))
+            if (System.Convert.ToInt64(lastSavedData) > System.DateTime.Now.Ticks)
             {
                 DatabaseScript.SetData(PhoenixDatabaseKey.DatabaseKey.KAppInstalledTime, System.DateTime.Now.AddDays(-7).Ticks.ToString(), true);
             }

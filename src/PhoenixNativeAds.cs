@@ -36,7 +36,7 @@ public class PhoenixNativeAds : MonoBehaviour
     {
         if (canvas != null)
         {
-            canvas.GetComponent<Canvas>().worldCamera = Camera.main;
+            canvas.worldCamera = Camera.main;
             DontDestroyOnLoad(gameObject);
         }
         if (AdsPanel != null)
@@ -69,7 +69,7 @@ public class PhoenixNativeAds : MonoBehaviour
     {
         if (canvas != null)
         {
-            canvas.GetComponent<Canvas>().worldCamera = Camera.main;
+            canvas.worldCamera = Camera.main;
         }
     }
 
@@ -165,7 +165,6 @@ public class PhoenixNativeAds : MonoBehaviour
             .Build();
         adLoader.OnUnifiedNativeAdLoaded += HandleUnifiedNativeAdLoaded;
         adLoader.OnAdFailedToLoad += AdLoader_OnAdFailedToLoad;
-        int tempValue = Random.Range(1, int.MaxValue);
         adLoader.LoadAd(AlneZo.PhoenixAds.CreateAdRequest());
     }
 
