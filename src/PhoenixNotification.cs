@@ -76,8 +76,9 @@ public class PhoenixNotification : Singleton<PhoenixNotification>
             {
                 // The first id is saved before the second send overwrites id.
                 DatabaseScript.SetData(PhoenixDatabaseKey.DatabaseKey.KLocalNotiAndroidId, id.ToString(), true);
-                // 604800 seconds is 7 × 24 × 3600, so exactly one week from now, whatever tim was.
-                double time = Convert.ToDouble(604800);
+                // KWeeklyNotificationValue, 604800 seconds, is 7 × 24 × 3600, so exactly one week from
+                // now, whatever tim was.
+                double time = Convert.ToDouble(GlobalConst.KWeeklyNotificationValue);
                 id = NotificationManager.SendWithAppIcon(TimeSpan.FromSeconds(time), PhoenixGameInfoModel.GameName,
                     notificationMessage, new Color(0, 0.6f, 1), NotificationIcon.Bell);
                 DatabaseScript.SetData(PhoenixDatabaseKey.DatabaseKey.KLocalNotiAndroidWeekId, id.ToString(), true);
