@@ -63,8 +63,8 @@ public class CountryModel
                 var countryData = rootCountry.Data.Where(a => a.iso_2.ToUpper() == countryDetail.countryCode.ToUpper()).ToList();
                 if (countryData.Count > 0)
                 {
-                    countryDetail.continent = countryData.ToList().First().continent;
-                    countryDetail.country = countryData.ToList().First().name_en;
+                    countryDetail.continent = countryData.First().continent;
+                    countryDetail.country = countryData.First().name_en;
                 }
                 else
                 {
@@ -87,7 +87,7 @@ public class CountryModel
         var countryData = rootCountry.Data.Where(a => a.iso_2.ToUpper() == countryCode.ToUpper()).ToList();
         if (countryData.Count > 0)
         {
-            countryName = countryData.ToList().First().name_en;
+            countryName = countryData.First().name_en;
         }
         else
         {

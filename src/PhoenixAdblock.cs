@@ -26,7 +26,7 @@ public class PhoenixAdblock : MonoBehaviour
         var IAPDetailsList = PhoenixIAPModel.iapList.Where(a => a.Type == PhoenixIAPModel.TypePurchase.Adblock).ToList();
         if (IAPDetailsList.Count > 0)
         {
-            PhoenixIAPModel.RemoveAdsPrice = PhoenixIAPManager.Instance.GetPrices(IAPDetailsList.ToList().First().ProductId);
+            PhoenixIAPModel.RemoveAdsPrice = PhoenixIAPManager.Instance.GetPrices(IAPDetailsList.First().ProductId);
         }
 
         OrTopText.text = "After official release, only disable Ads for " + PhoenixAdsModel.GetRealTimeFromTotalSeconds(System.Convert.ToDouble(PhoenixAdsModel.AdblockSec));

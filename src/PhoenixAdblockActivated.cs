@@ -26,7 +26,7 @@ public class PhoenixAdblockActivated : MonoBehaviour
         var IAPDetailsList = PhoenixIAPModel.iapList.Where(a => a.Type == PhoenixIAPModel.TypePurchase.Adblock).ToList();
         if (IAPDetailsList.Count > 0)
         {
-            PhoenixIAPModel.RemoveAdsPrice = PhoenixIAPManager.Instance.GetPrices(IAPDetailsList.ToList().First().ProductId);
+            PhoenixIAPModel.RemoveAdsPrice = PhoenixIAPManager.Instance.GetPrices(IAPDetailsList.First().ProductId);
         }
         OrToptext.text = "Remove Ads purchase is activated for " + PhoenixAdsModel.GetRealTimeFromTotalSeconds(System.Convert.ToDouble(PhoenixAdsModel.AdblockSec));
         string Price = "for only " + PhoenixIAPModel.RemoveAdsPrice;

@@ -48,14 +48,14 @@ public class PhoenixNotificationModel : MonoBehaviour
             {
                 // The list is shuffled by sorting on random keys, so index 0 becomes a random
                 // message on each call.
-                Android_ReminderMessage = data.Android.ReminderMessage = data.Android.ReminderMessage.OrderBy(c => rands.Next()).Select(c => c).ToList();
+                Android_ReminderMessage = data.Android.ReminderMessage = data.Android.ReminderMessage.OrderBy(c => rands.Next()).ToList();
                 ReminderMessage = Android_ReminderMessage[0].String(Android_ReminderMessage[0]);
                 // A missing or bad time falls back to the default time string.
                 NotificationTime = data.Android.NotificationTime.Int(Android_NotificationTime);
             }
             else
             {
-                iOS_ReminderMessage = data.iOS.ReminderMessage = data.iOS.ReminderMessage.OrderBy(c => rands.Next()).Select(c => c).ToList();
+                iOS_ReminderMessage = data.iOS.ReminderMessage = data.iOS.ReminderMessage.OrderBy(c => rands.Next()).ToList();
                 ReminderMessage = data.iOS.ReminderMessage[0].String(iOS_ReminderMessage[0]);
                 NotificationTime = data.iOS.NotificationTime.Int(iOS_NotificationTime);
             }
