@@ -158,9 +158,9 @@ public class MarketingScript : Singleton<MarketingScript>
                         {
                             // Grows the array by one. Old entries are copied back in order, and
                             // this game takes the last slot.
-                            Apps1[] tempAppProp = new Apps1[installers.Apps.Length];
+                            MarketDownloadApp[] tempAppProp = new MarketDownloadApp[installers.Apps.Length];
                             Array.Copy(installers.Apps, tempAppProp, installers.Apps.Length);
-                            installers.Apps = new Apps1[installers.Apps.Length + 1];
+                            installers.Apps = new MarketDownloadApp[installers.Apps.Length + 1];
 
                             for (int i = 0; i < tempAppProp.Length; i++)
                             {
@@ -225,11 +225,11 @@ public class MarketingScript : Singleton<MarketingScript>
 [Serializable]
 public class MarketDownloadRootObject
 {
-    public Apps1[] Apps;
+    public MarketDownloadApp[] Apps;
 }
 
 [Serializable]
-public struct Apps1
+public struct MarketDownloadApp
 {
     public string App;
     public string Date;

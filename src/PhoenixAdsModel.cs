@@ -828,11 +828,11 @@ public class PhoenixAdsModel
             /// Holds comma-separated country codes per network. SetData splits them, so a missing
             /// object or null string here stops that split.
             /// </summary>
-            public CountryCode1 CountryCode;
+            public CountryCodes CountryCode;
         }
 
         [Serializable]
-        public struct CountryCode1
+        public struct CountryCodes
         {
             public string Google;
             public string Facebook;
