@@ -46,16 +46,16 @@ public class CommonScript : Singleton<CommonScript>
     {
         string packageName = "com";
 
-        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject ca = up.GetStatic<AndroidJavaObject>("currentActivity");
-        AndroidJavaObject packageManager = ca.Call<AndroidJavaObject>("getPackageManager");
-        AndroidJavaObject launchIntent = packageManager.Call<AndroidJavaObject>("getChangedPackages", 0);
-        int packageCount = launchIntent.Call<int>("size");
+        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaObject packageManager = activity.Call<AndroidJavaObject>("getPackageManager");
+        AndroidJavaObject changedPackages = packageManager.Call<AndroidJavaObject>("getChangedPackages", 0);
+        int packageCount = changedPackages.Call<int>("size");
 
         // Returns true on the first name that compares equal. An empty list returns false.
         for (int i = 0; i < packageCount; i++)
         {
-            AndroidJavaObject app = launchIntent.Call<AndroidJavaObject>("get", i);
+            AndroidJavaObject app = changedPackages.Call<AndroidJavaObject>("get", i);
             string name = app.Get<string>("packageName");
             if (name.CompareTo(packageName) == 0)
             {

@@ -54,20 +54,20 @@ public class MarketModel : MonoBehaviour
     /// </summary>
     public static void SetData()
     {
-        string CK = DatabaseScript.GetDataWithoutKey(DatabaseKeys.NEW_MARKETING_JSON, string.Empty);
-        if (CK == string.Empty)
+        string modelData = DatabaseScript.GetDataWithoutKey(DatabaseKeys.NEW_MARKETING_JSON, string.Empty);
+        if (modelData == string.Empty)
         {
-            CK = DefaultString;
+            modelData = DefaultString;
         }
-        DatabaseScript.SetDataWithoutKey(DatabaseKeys.NEW_MARKETING_JSON, CK, true);
+        DatabaseScript.SetDataWithoutKey(DatabaseKeys.NEW_MARKETING_JSON, modelData, true);
 
-        RootMarketObject ro = JsonUtility.FromJson<RootMarketObject>(CK);
-        for (int i = 0; i < ro.Apps.Length; i++)
+        RootMarketObject rootMarket = JsonUtility.FromJson<RootMarketObject>(modelData);
+        for (int i = 0; i < rootMarket.Apps.Length; i++)
         {
-            if (ro.Apps[i].Type == "download")
+            if (rootMarket.Apps[i].Type == "download")
             {
-                Download_BundleId = ro.Apps[i].BundleId;
-                Download_FolderName = ro.Apps[i].FolderName;
+                Download_BundleId = rootMarket.Apps[i].BundleId;
+                Download_FolderName = rootMarket.Apps[i].FolderName;
             }
         }
         
@@ -79,19 +79,19 @@ public class MarketModel : MonoBehaviour
     /// </summary>
     public static void SetMarketBundleId()
     {
-        string CK = DatabaseScript.GetDataWithoutKey(DatabaseKeys.NEW_MARKETING_JSON, string.Empty);
-        if (CK == string.Empty)
+        string modelData = DatabaseScript.GetDataWithoutKey(DatabaseKeys.NEW_MARKETING_JSON, string.Empty);
+        if (modelData == string.Empty)
         {
-            CK = DefaultString;
+            modelData = DefaultString;
         }
-        DatabaseScript.SetDataWithoutKey(DatabaseKeys.NEW_MARKETING_JSON, CK, true);
+        DatabaseScript.SetDataWithoutKey(DatabaseKeys.NEW_MARKETING_JSON, modelData, true);
 
-        RootMarketObject ro = JsonUtility.FromJson<RootMarketObject>(CK);
-        for (int i = 0; i < ro.Apps.Length; i++)
+        RootMarketObject rootMarket = JsonUtility.FromJson<RootMarketObject>(modelData);
+        for (int i = 0; i < rootMarket.Apps.Length; i++)
         {
-            if (ro.Apps[i].Type == "download")
+            if (rootMarket.Apps[i].Type == "download")
             {
-                Download_BundleId = ro.Apps[i].BundleId;
+                Download_BundleId = rootMarket.Apps[i].BundleId;
             }
         }
 

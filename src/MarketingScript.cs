@@ -12,8 +12,6 @@ using System.Security.Cryptography;
 public class MarketingScript : Singleton<MarketingScript>
 {
 
-    static int cnt = 0;
-
     public static void NewDate()
     {
 		GetImpressionCount ();
@@ -57,20 +55,20 @@ public class MarketingScript : Singleton<MarketingScript>
         {
             if (MarketModel.alreadyCheckpackage == string.Empty)
             {
-                AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-                AndroidJavaObject currentActivity = up.GetStatic<AndroidJavaObject>("currentActivity");
+                AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+                AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
                 AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
 
                 AndroidJavaObject appList = packageManager.Call<AndroidJavaObject>("getInstalledApplications", 0);
 
 
-                int num = appList.Call<int>("size");
-                for (int i = 0; i < num; i++)
+                int appCount = appList.Call<int>("size");
+                for (int i = 0; i < appCount; i++)
                 {
                     using AndroidJavaObject appInfo = appList.Call<AndroidJavaObject>("get", i);
-                    string packageName1 = appInfo.Get<string>("packageName");
+                    string packageName = appInfo.Get<string>("packageName");
                     // An empty Download_BundleId never matches, so the scan then ends in false.
-                    if (MarketModel.Download_BundleId != string.Empty && packageName1.CompareTo(MarketModel.Download_BundleId) == 0)
+                    if (MarketModel.Download_BundleId != string.Empty && packageName.CompareTo(MarketModel.Download_BundleId) == 0)
                     {
                         MarketModel.alreadyCheckpackage = "true";
                         return true;
@@ -120,7 +118,7 @@ public class MarketingScript : Singleton<MarketingScript>
             MarketDownloadRootObject installers = new MarketDownloadRootObject();
             // This single-entry document is used when the shared file is missing or empty.
             // Timestamps are local time in "yyyy-MM-dd HH:mm:ss" form.
-            string dualdata = "{\"Apps\":[{\"App\":" + '"' + Application.identifier + '"' + ",\"Date\":" + '"' + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + '"' + "}]}";
+            string defaultData = "{\"Apps\":[{\"App\":" + '"' + Application.identifier + '"' + ",\"Date\":" + '"' + DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss") + '"' + "}]}";
 
             // Dots become underscores in the file name, e.g. "com.example.app" gives
             // "com_example_app.json".
@@ -129,17 +127,17 @@ public class MarketingScript : Singleton<MarketingScript>
             string storagePath = GetAndroidExternalStoragePath();
             if (storagePath == string.Empty)
                 return;
-            string fullPath = storagePath + "/" + MarketModel.Download_FolderName ;
-            string dualPath = storagePath + "/" + MarketModel.Download_FolderName + "/" + internalBundleID + ".json";
+            string folderPath = storagePath + "/" + MarketModel.Download_FolderName ;
+            string filePath = storagePath + "/" + MarketModel.Download_FolderName + "/" + internalBundleID + ".json";
     
-            if (Directory.Exists(fullPath))
+            if (Directory.Exists(folderPath))
             {
-                if (File.Exists(dualPath))
+                if (File.Exists(filePath))
                 {
-                    string st = File.ReadAllText(dualPath);
-                    if (st != string.Empty)
+                    string fileText = File.ReadAllText(filePath);
+                    if (fileText != string.Empty)
                     {
-                        installers = JsonUtility.FromJson<MarketDownloadRootObject>(st);
+                        installers = JsonUtility.FromJson<MarketDownloadRootObject>(fileText);
                         var names = installers.Apps.Where(a => a.App == Application.identifier).ToList();
 
                         // If this game already has an entry, only its date is refreshed, so each
@@ -173,29 +171,27 @@ public class MarketingScript : Singleton<MarketingScript>
                     }
                     else
                     {
-                        installers = JsonUtility.FromJson<MarketDownloadRootObject>(dualdata);
+                        installers = JsonUtility.FromJson<MarketDownloadRootObject>(defaultData);
                     }
                 }
                 else
                 {
                 
                     // The file is created empty here; the final write below fills it.
-                    File.WriteAllText(dualPath, string.Empty);
-                    installers = JsonUtility.FromJson<MarketDownloadRootObject>(dualdata);
+                    File.WriteAllText(filePath, string.Empty);
+                    installers = JsonUtility.FromJson<MarketDownloadRootObject>(defaultData);
                 }
             }
             else
             {
-                Directory.CreateDirectory(fullPath);
+                Directory.CreateDirectory(folderPath);
 
-                installers = JsonUtility.FromJson<MarketDownloadRootObject>(dualdata);
-                var val = JsonUtility.ToJson(installers);
-                File.WriteAllText(dualPath, val);
+                installers = JsonUtility.FromJson<MarketDownloadRootObject>(defaultData);
+                File.WriteAllText(filePath, JsonUtility.ToJson(installers));
             }
 
             // Every branch ends here, so after a run the file holds the current entries.
-            var finalstring = JsonUtility.ToJson(installers);
-            File.WriteAllText(dualPath, finalstring);
+            File.WriteAllText(filePath, JsonUtility.ToJson(installers));
 
 
            
