@@ -59,19 +59,19 @@ public class LevelModel : MonoBehaviour {
     /// or a scene reload does not append a second copy of every entry.
     /// </summary>
     void Start() {
-        string _JsonString = DatabaseScript.GetDataWithoutKey(StringConstants.LevelDataKey, string.Empty);
+        string jsonString = DatabaseScript.GetDataWithoutKey(StringConstants.LevelDataKey, string.Empty);
         // Only an exactly empty result falls back to the default. Any other stored text, including
         // malformed JSON, is passed straight to the parser.
-        if (_JsonString == string.Empty) {
-            _JsonString = DefaultString;
+        if (jsonString == string.Empty) {
+            jsonString = DefaultString;
         }
         // Save latest data.
-        DatabaseScript.SetDataWithoutKey(StringConstants.LevelDataKey, _JsonString, true);
+        DatabaseScript.SetDataWithoutKey(StringConstants.LevelDataKey, jsonString, true);
 
         // JsonUtility fills only public fields whose names match the JSON keys exactly, so
         // renaming Level, Index, Type, IsAds or IsNew silently drops that data from saved and
         // default strings.
-        data = JsonUtility.FromJson<RootLevelObject>(_JsonString);
+        data = JsonUtility.FromJson<RootLevelObject>(jsonString);
 
         level.Clear();
         for (int i = 0; i < data.Level.Length; i++) {

@@ -208,14 +208,14 @@ public class PhoenixAdsModel
     private static bool Is_Android_FbTesting = false;
     private static bool Is_Android_FbPriority = true;
 
-    private static string Anroid_MiniBannerSec = ColorData.DefaultMiniBannerSec;
-    private static bool Is_Anroid_PlayScreenBanner = true;
-    private static string Anroid_MiniInterSec = ColorData.DefaultMiniInterSec;
-    private static string Anroid_MiniNativeSec = ColorData.DefaultMiniNativeSec;
-    private static string Anroid_NativeRefreshSec = ColorData.DefaultNativeRefreshSec;
-    private static string Anroid_AdblockSec = ColorData.DefaultAdblockSec;
-    private static string Anroid_InterIntervalSec = ColorData.DefaultInterIntervalSec;
-    private static string Anroid_InterPhoenixPopSec = ColorData.DefaultMiniNativeSec;
+    private static string Android_MiniBannerSec = ColorData.DefaultMiniBannerSec;
+    private static bool Is_Android_PlayScreenBanner = true;
+    private static string Android_MiniInterSec = ColorData.DefaultMiniInterSec;
+    private static string Android_MiniNativeSec = ColorData.DefaultMiniNativeSec;
+    private static string Android_NativeRefreshSec = ColorData.DefaultNativeRefreshSec;
+    private static string Android_AdblockSec = ColorData.DefaultAdblockSec;
+    private static string Android_InterIntervalSec = ColorData.DefaultInterIntervalSec;
+    private static string Android_InterPhoenixPopSec = ColorData.DefaultMiniNativeSec;
 
     private static bool Is_Android_Admin_AdsShow = true;
     private static string Android_InterClosePhoenixPop = ColorData.DefaultMiniBannerSec;
@@ -224,7 +224,7 @@ public class PhoenixAdsModel
     private static string Android_UnityVideoIntervalSec = ColorData.DefaultNativeRefreshSec;
     private static string Android_GoogleVideoIntervalSec = ColorData.DefaultNativeRefreshSec;
     private static string Android_DailyVideoLimit = ColorData.DefaultMiniBannerSec;
-    private static string Anroid_VideoTime = ColorData.DefaultMiniNativeSec;
+    private static string Android_VideoTime = ColorData.DefaultMiniNativeSec;
 
     #endregion
 
@@ -326,16 +326,16 @@ public class PhoenixAdsModel
         ColorData.AdsJsonGoogleInterstrialId + Google_Android_InterstrialId + ColorData.AdsJsonGoogleVideoId +
         Google_Android_VideoId + ColorData.AdsJsonGoogleNativeId + Google_Android_NativeId +
         ColorData.AdsJsonIsFbPriority + Is_Android_FbPriority.ToString().ToLower() + ColorData.AdsJsonIsFbTesting +
-        Is_Android_FbTesting.ToString().ToLower() + ColorData.AdsJsonMiniBannerSec + Anroid_MiniBannerSec +
-        ColorData.AdsJsonIsPlayScreenBanner + Is_Anroid_PlayScreenBanner.ToString().ToLower() + ColorData.AdsJsonMiniInterSec +
-        Anroid_MiniInterSec + ColorData.AdsJsonMiniNativeSec + Anroid_MiniNativeSec + ColorData.AdsJsonNativeRefreshSec +
-        Anroid_NativeRefreshSec + ColorData.AdsJsonAdblockSec + Anroid_AdblockSec + ColorData.AdsJsonInterIntervalSec +
-        Anroid_InterIntervalSec + ColorData.AdsJsonInterPhoenixPopSec + Anroid_InterPhoenixPopSec +
+        Is_Android_FbTesting.ToString().ToLower() + ColorData.AdsJsonMiniBannerSec + Android_MiniBannerSec +
+        ColorData.AdsJsonIsPlayScreenBanner + Is_Android_PlayScreenBanner.ToString().ToLower() + ColorData.AdsJsonMiniInterSec +
+        Android_MiniInterSec + ColorData.AdsJsonMiniNativeSec + Android_MiniNativeSec + ColorData.AdsJsonNativeRefreshSec +
+        Android_NativeRefreshSec + ColorData.AdsJsonAdblockSec + Android_AdblockSec + ColorData.AdsJsonInterIntervalSec +
+        Android_InterIntervalSec + ColorData.AdsJsonInterPhoenixPopSec + Android_InterPhoenixPopSec +
         ColorData.AdsJsonInterClosePhoenixPop + Android_InterClosePhoenixPop + ColorData.AdsJsonClickActiveSec +
         Android_ClickActiveSec + ColorData.AdsJsonStartInterstrialSec + Android_StartInterstrialSec +
         ColorData.AdsJsonUnityVideoIntervalSec + Android_UnityVideoIntervalSec + ColorData.AdsJsonGoogleVideoIntervalSec +
         Android_GoogleVideoIntervalSec + ColorData.AdsJsonDailyVideoLimit + Android_DailyVideoLimit +
-        ColorData.AdsJsonVideoTime + Anroid_VideoTime + ColorData.AdsJsonIosStart +
+        ColorData.AdsJsonVideoTime + Android_VideoTime + ColorData.AdsJsonIosStart +
         Is_iOS_Admin_AdsShow.ToString().ToLower() + ColorData.AdsJsonUnityGameId + Unity_iOS_GameId +
         ColorData.AdsJsonUnityPlacementId + Unity_iOS_PlacementId + ColorData.AdsJsonFbInterstrialId +
         Facebook_iOS_InterstrialId + ColorData.AdsJsonFbBannerId + Facebook_iOS_BannerId +
@@ -471,15 +471,15 @@ public class PhoenixAdsModel
             Google_Test_VideoId = Google_Test_Android_VideoId;
             Google_Test_NativeId = Google_Test_Android_NativeId;
 
-            MiniBannerSec = DefaultValues.Int(jsonData.Android.MiniBannerSec, Anroid_MiniBannerSec);
+            MiniBannerSec = DefaultValues.Int(jsonData.Android.MiniBannerSec, Android_MiniBannerSec);
             Is_PlayScreenBanner = DefaultValues.Bool(jsonData.Android.IsPlayScreenBanner,
-                Is_Anroid_PlayScreenBanner.ToString().ToLower());
-            MiniInterSec = DefaultValues.Int(jsonData.Android.MiniInterSec, Anroid_MiniInterSec);
-            MiniNativeSec = DefaultValues.Int(jsonData.Android.MiniNativeSec, Anroid_MiniNativeSec);
-            NativeRefreshSec = DefaultValues.Int(jsonData.Android.NativeRefreshSec, Anroid_NativeRefreshSec);
-            AdblockSec = DefaultValues.Int(jsonData.Android.AdblockSec, Anroid_AdblockSec);
-            InterIntervalSec = DefaultValues.Int(jsonData.Android.InterIntervalSec, Anroid_InterIntervalSec);
-            InterPhoenixPopSec = DefaultValues.Int(jsonData.Android.InterPhoenixPopSec, Anroid_InterPhoenixPopSec);
+                Is_Android_PlayScreenBanner.ToString().ToLower());
+            MiniInterSec = DefaultValues.Int(jsonData.Android.MiniInterSec, Android_MiniInterSec);
+            MiniNativeSec = DefaultValues.Int(jsonData.Android.MiniNativeSec, Android_MiniNativeSec);
+            NativeRefreshSec = DefaultValues.Int(jsonData.Android.NativeRefreshSec, Android_NativeRefreshSec);
+            AdblockSec = DefaultValues.Int(jsonData.Android.AdblockSec, Android_AdblockSec);
+            InterIntervalSec = DefaultValues.Int(jsonData.Android.InterIntervalSec, Android_InterIntervalSec);
+            InterPhoenixPopSec = DefaultValues.Int(jsonData.Android.InterPhoenixPopSec, Android_InterPhoenixPopSec);
 
             InterClosePhoenixPop =
                 DefaultValues.Int(jsonData.Android.InterClosePhoenixPop, Android_InterClosePhoenixPop);
@@ -489,7 +489,7 @@ public class PhoenixAdsModel
                 DefaultValues.Int(jsonData.Android.UnityVideoIntervalSec, Android_UnityVideoIntervalSec);
             GoogleVideoIntervalSec =
                 DefaultValues.Int(jsonData.Android.GoogleVideoIntervalSec, Android_GoogleVideoIntervalSec);
-            VideoTime = DefaultValues.Int(jsonData.Android.VideoTime, Anroid_VideoTime);
+            VideoTime = DefaultValues.Int(jsonData.Android.VideoTime, Android_VideoTime);
             DailyVideoLimit = DefaultValues.Int(jsonData.Android.DailyVideoLimit, Android_DailyVideoLimit);
 
             Is_Admin_AdsShow = DefaultValues.Bool(jsonData.Android.IsAdsShow, Is_Android_Admin_AdsShow.ToString().ToLower());

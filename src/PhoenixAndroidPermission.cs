@@ -78,22 +78,22 @@ public class PhoenixAndroidPermission : Singleton<PhoenixAndroidPermission>
     /// checkPackageAppIsPresent is false; location is always requested, even if it is already
     /// granted.
     /// </summary>
-    public bool RequestPermission(AndroidPermission AndroirdParam)
+    public bool RequestPermission(AndroidPermission permission)
     {
-        if (AndroirdParam != AndroidPermission.ACCESS_FINE_LOCATION)
+        if (permission != AndroidPermission.ACCESS_FINE_LOCATION)
         {
             if (!MarketingScript.checkPackageAppIsPresent())
                 return false;
 
             // An already granted permission returns without a request, so no callback fires and
             // nothing else moves forward.
-            if (IsPermitted(AndroirdParam))
+            if (IsPermitted(permission))
             {
                 return true;
             }
         }
-        currentPermission = AndroirdParam;
-        UniAndroidPermission.RequestPermission(AndroirdParam, OnAllow, OnDeny, OnDenyAndNeverAskAgain);
+        currentPermission = permission;
+        UniAndroidPermission.RequestPermission(permission, OnAllow, OnDeny, OnDenyAndNeverAskAgain);
         return true;
     }
 
